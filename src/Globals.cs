@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Globals : MonoBehaviour
+{
+    public bool[] Switches = new bool[10];
+}

@@ -55,7 +55,7 @@ public class Jobs
     public void Lift()
     {
         Run("place Player -100 40", "run 1");
-        Assert.Equal(Position("Lift").y + 10, Position("Player").y, 0);
+        Assert.Equal(Position("Lift").y + 10, Position("Player").y, 1);
         Run("place Player 0 40", "run 1");
         Assert.Equal(40, Position("Player").y);
     }
@@ -94,6 +94,7 @@ public class Jobs
         Assert.Equal(30, Of<Rigidbody2D>("Player").velocity.y, 3);
         Run("touch Player Key", "hold Interact 1", "hold Horizontal 1", "velocity Player 0 0", "run 0.02", "touch Player Enemy2", "touch Player Enemy2");
         Assert.Single(Player.HP);
+        Assert.True(Player.active);
         Run("touch Player Enemy2");
         Assert.False(Player.active);
         Assert.Empty(Of<Inventory>("Player").inventoryItems);

@@ -121,7 +121,7 @@ public static class Play
                     throw new ArgumentException($"unknown command: {line}");
             }
         }
-        catch (ArgumentException e)
+        catch (SystemException e)
         {
             Console.WriteLine(e.Message);
         }

@@ -56,8 +56,6 @@ public class videoMusic : MonoBehaviour
 
         canvas.SetActive(true);
 
-        SceneManager.LoadScene(0);
-
         yield return new WaitForSeconds(20);
 
         Destroy(GameObject.Find("MusicController"));

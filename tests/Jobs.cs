@@ -27,7 +27,7 @@ public class Jobs
     [Fact]
     public void Start()
     {
-        Assert.Contains("plays event:/music", Run("run 0.02"));
+        Assert.Contains("plays event:/music", Run("run", "run x", "run 0.02"));
         Assert.Equal(true, Player.myAnimator.parameters["on"]);
     }
 
@@ -148,9 +148,9 @@ public class Jobs
     {
         Assert.Contains("plays event:/video", Run("run 34.98"));
         Assert.Null(GameObject.Find("Canvas"));
-        Assert.Contains("loads scene 0", Run("run 0.02"));
+        Assert.DoesNotContain("loads scene", Run("run 0.02"));
         Assert.NotNull(GameObject.Find("Canvas"));
-        Run("run 20");
+        Assert.Contains("loads scene 0", Run("run 20"));
         Assert.Null(GameObject.Find("MusicController"));
     }
 }

@@ -3,12 +3,12 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Each test builds the level through the start and drives it with its commands.
-public class Jobs
+// Each test builds the level through Play and drives it with its commands.
+public class LevelTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public Jobs()
+    public LevelTests()
     {
         Console.SetOut(output);
         Play.Build();

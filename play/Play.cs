@@ -1,4 +1,4 @@
-// The start: does Unity's part. It builds the level, then runs the commands on standard input (see README.md).
+// Does Unity's part: builds the level, then runs the commands on standard input (see README.md).
 using System;
 using System.Collections;
 using System.Collections.Generic;
